@@ -28,6 +28,12 @@ namespace Paper_Rock_Scissors
         private const int Losing = 5;
         private const int Tied = 6;
 
+        /// <summary>
+        /// The match camera looks down -X and 4 units down over 15, so the quads turn by this much
+        /// about Z to face it.
+        /// </summary>
+        private static readonly float Tilt = (float)Math.Atan2(4, 15);
+
         private int[] _playerIndex;
         private AvatarRenderer[] _avatars = new AvatarRenderer[2];
         private AvatarAnimation[][] _animations = new AvatarAnimation[2][];
@@ -56,13 +62,21 @@ namespace Paper_Rock_Scissors
                 // The camera looks down -X, so player one on the left of the screen is at the higher Z.
                 _indicators[i] = new playerChoiceQuad();
                 _indicators[i].LoadContent(catalogue, manager);
-                _indicators[i].World = Matrix.CreateScale(3) * Matrix.CreateRotationY(MathHelper.PiOver2) * Matrix.CreateTranslation(400, 93, i == 0 ? 722 : 708);
+                _indicators[i].World = Facing(new Vector3(3), new Vector3(400, 93, i == 0 ? 722 : 708));
                 objects.Submit(_indicators[i]);
             }
             _pausePanel = new TransparentQuad { Visible = false };
             _pausePanel.LoadContent(catalogue, manager);
-            _pausePanel.World = Matrix.CreateScale(16, 9, 1) * Matrix.CreateRotationY(MathHelper.PiOver2) * Matrix.CreateTranslation(405, 89, 715);
+            _pausePanel.World = Facing(new Vector3(16, 9, 1), new Vector3(405, 89, 715));
             objects.Submit(_pausePanel);
+        }
+
+        /// <summary>
+        /// Places the unit quad, which faces +Z, at the given size facing the camera.
+        /// </summary>
+        private static Matrix Facing(Vector3 scale, Vector3 position)
+        {
+            return Matrix.CreateScale(scale) * Matrix.CreateRotationY(MathHelper.PiOver2) * Matrix.CreateRotationZ(Tilt) * Matrix.CreateTranslation(position);
         }
 
         public void UnloadContent(IContentCatalogue catalogue)

@@ -52,7 +52,7 @@ namespace Paper_Rock_Scissors
             if (Title != null)
             {
                 // Drawn at scale 2, so subtracting its full unscaled width centres it.
-                Vector2 titlePos = new Vector2(viewport.Width * .5f - _font.MeasureString(Title).X, viewport.Height * .3f);
+                Vector2 titlePos = new Vector2(viewport.Width * .5f - _font.MeasureString(Title).X, viewport.Height * .35f);
                 _spriteBatch.DrawString(_font, Title, titlePos, Color.LimeGreen, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
             }
             // Entries start just below the middle of the screen, 60 pixels apart.

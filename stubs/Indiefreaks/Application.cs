@@ -20,8 +20,15 @@ namespace Indiefreaks.Xna.Core
 
     public class Application : Game, IContentCatalogue
     {
+        /// <summary>
+        /// A loading state shows at least this long, as loading from disc took, so a button held from
+        /// the last screen is let go before the new state reads the pads.
+        /// </summary>
+        private const double LoadingSeconds = 1;
+
         private GameState _gameState;
         private GameState _pendingGameState;
+        private double _loadingTime;
         private SpriteBatch _spriteBatch;
         private Texture2D _pixel;
         private Color _fadeColor;
@@ -50,8 +57,8 @@ namespace Indiefreaks.Xna.Core
         }
 
         /// <summary>
-        /// Shows the loading state at once; the new state is loaded on the next update, once the
-        /// loading state has been drawn, and then replaces it.
+        /// Shows the loading state at once; the new state is loaded once the loading state has shown
+        /// long enough, and then replaces it.
         /// </summary>
         public void LoadGameState(GameState gameState, LoadingGameState loadingGameState)
         {
@@ -59,6 +66,7 @@ namespace Indiefreaks.Xna.Core
             Show(loadingGameState);
             loadingGameState.Follow(gameState);
             _pendingGameState = gameState;
+            _loadingTime = 0;
         }
 
         /// <summary>
@@ -86,7 +94,8 @@ namespace Indiefreaks.Xna.Core
         protected override void Update(GameTime gameTime)
         {
             base.Update(gameTime);
-            if (_pendingGameState != null) LoadGameState(_pendingGameState);
+            if (_pendingGameState != null && (_loadingTime += gameTime.ElapsedGameTime.TotalSeconds) >= LoadingSeconds)
+                LoadGameState(_pendingGameState);
             if (_gameState != null) _gameState.Update(gameTime);
         }
 

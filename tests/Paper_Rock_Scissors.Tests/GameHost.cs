@@ -31,8 +31,11 @@ namespace Paper_Rock_Scissors.Tests
         static GameHost()
         {
             // Native code reads these, so they go into the process's own environment.
-            setenv("SDL_VIDEODRIVER", "offscreen", 1);
+            setenv("SDL_VIDEODRIVER", "offscreen", 0);
             setenv("ALSOFT_DRIVERS", "null", 1);
+            // Kept loaded, so the GL dispatch of one game does not go away under the next one.
+            NativeLibrary.Load("libEGL.so.1");
+            NativeLibrary.Load("libGL.so.1");
             new Thread(() => { foreach (Action work in GameThread.GetConsumingEnumerable()) work(); }) { IsBackground = true }.Start();
         }
 
@@ -61,7 +64,7 @@ namespace Paper_Rock_Scissors.Tests
                 typeof(SoundEffect).GetField("_systemState", Any).SetValue(null, 0);
             });
             Game = created.Task.Result;
-            Frames(3);
+            WaitFor(() => Get(Game, "_gameState") is MenuMainGameState);
         }
 
         public bool Ended => _ended.Task.IsCompleted;
@@ -81,6 +84,13 @@ namespace Paper_Rock_Scissors.Tests
         public void Frames(int count)
         {
             for (int i = 0; i < count; i++) On(() => 0);
+        }
+
+        /// <summary>Updates the game until the condition, read between updates, holds.</summary>
+        public void WaitFor(Func<bool> condition, double seconds = 10)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!On(condition)) Assert.True(DateTime.Now < end, "timed out waiting for the game");
         }
 
         public void WaitEnded() => Assert.True(_ended.Task.Wait(TimeSpan.FromSeconds(30)), "the game did not end");
@@ -183,6 +193,8 @@ namespace Paper_Rock_Scissors.Tests
 
             public override void Update(GameTime gameTime)
             {
+                // The software renderer queues frames that the offscreen driver never waits for.
+                Thread.Sleep(10);
                 while (_work.TryTake(out Action work)) work();
             }
         }
