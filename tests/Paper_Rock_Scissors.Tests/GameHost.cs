@@ -7,6 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -15,7 +16,8 @@ namespace Paper_Rock_Scissors.Tests
 {
     /// <summary>
     /// Runs the real game, as Boot starts it, on the one thread every game of this process uses, and
-    /// plays it from a test with SDL virtual gamepads. Work for the game runs at the start of an update.
+    /// plays it from a test with SDL virtual gamepads. Work for the game runs at the start of an update,
+    /// one piece an update.
     /// </summary>
     public sealed unsafe class GameHost : IDisposable
     {
@@ -68,6 +70,21 @@ namespace Paper_Rock_Scissors.Tests
         }
 
         public bool Ended => _ended.Task.IsCompleted;
+
+        /// <summary>Runs a game bought in full, where two players may play, with two pads plugged in.</summary>
+        public static void TwoPlayers(Action<GameHost, int, int> play)
+        {
+            Guide.SimulateTrialMode = false;
+            try
+            {
+                using (var host = new GameHost())
+                    play(host, host.Plug(), host.Plug());
+            }
+            finally
+            {
+                Guide.SimulateTrialMode = true;
+            }
+        }
 
         /// <summary>Runs work at the start of the game's next update and returns its result.</summary>
         public T On<T>(Func<T> work)
@@ -177,7 +194,7 @@ namespace Paper_Rock_Scissors.Tests
             return -1;
         }
 
-        [DllImport("libc")]
+        [DllImport("libc.so.6")]
         static extern int setenv(string name, string value, int overwrite);
 
         static IntPtr Sdl(string function) => NativeLibrary.GetExport(SdlLibrary, function);
@@ -195,7 +212,8 @@ namespace Paper_Rock_Scissors.Tests
             {
                 // The software renderer queues frames that the offscreen driver never waits for.
                 Thread.Sleep(10);
-                while (_work.TryTake(out Action work)) work();
+                // One piece of work an update, so what a test does in turn reaches the game in turn.
+                if (_work.TryTake(out Action work)) work();
             }
         }
     }

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Media;
 using Xunit;
 using static Paper_Rock_Scissors.Tests.GameHost;
@@ -189,20 +188,6 @@ namespace Paper_Rock_Scissors.Tests
             if (pads.Length == 2) host.Press(pads[1], A);
             host.WaitFor(() => Get(host.Game, "_gameState") is DojoSceneGameState);
             return host.State;
-        }
-
-        static void TwoPlayers(Action<GameHost, int, int> play)
-        {
-            Guide.SimulateTrialMode = false;
-            try
-            {
-                using (var host = new GameHost())
-                    play(host, host.Plug(), host.Plug());
-            }
-            finally
-            {
-                Guide.SimulateTrialMode = true;
-            }
         }
 
         /// <summary>Player one picks rock and player two scissors; neither pick shows until both confirm.</summary>

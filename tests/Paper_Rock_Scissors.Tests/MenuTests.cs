@@ -128,7 +128,7 @@ namespace Paper_Rock_Scissors.Tests
 
                 host.Press(pad, A);
                 Assert.IsType<PleaseWaitGameState>(host.State);
-                host.WaitFor(() => host.Game != null && Get(host.Game, "_gameState") is DojoSceneGameState);
+                host.WaitFor(() => Get(host.Game, "_gameState") is DojoSceneGameState);
                 object match = host.State;
                 Assert.Equal(3, Get<int>(match, "_rounds"));
                 Assert.True(Get<bool>(match, "_singleplayer"));
@@ -139,37 +139,28 @@ namespace Paper_Rock_Scissors.Tests
         [Fact]
         public void TwoPlayerSetupTakesPlayerTwoFromAnotherPad()
         {
-            Guide.SimulateTrialMode = false;
-            try
+            TwoPlayers((host, first, second) =>
             {
-                using (var host = new GameHost())
-                {
-                    int first = host.Plug(), second = host.Plug();
-                    object menu = host.State;
-                    host.Press(first, Start);
-                    host.Press(first, Down);
-                    Assert.Equal(1, Get<int>(menu, "_menuIndex"));
-                    host.Press(first, A);
-                    Assert.True(Visible(menu, "_roundSelectionLayer"));
+                object menu = host.State;
+                host.Press(first, Start);
+                host.Press(first, Down);
+                Assert.Equal(1, Get<int>(menu, "_menuIndex"));
+                host.Press(first, A);
+                Assert.True(Visible(menu, "_roundSelectionLayer"));
 
-                    host.Press(second, A);
-                    Assert.True(Visible(menu, "_player2Layer"));
-                    host.Press(second, A);
-                    Assert.True(Visible(menu, "_player2Layer"));
-                    Assert.IsType<MenuMainGameState>(host.State);
+                host.Press(second, A);
+                Assert.True(Visible(menu, "_player2Layer"));
+                host.Press(second, A);
+                Assert.True(Visible(menu, "_player2Layer"));
+                Assert.IsType<MenuMainGameState>(host.State);
 
-                    host.Press(first, A);
-                    host.WaitFor(() => Get(host.Game, "_gameState") is DojoSceneGameState);
-                    object match = host.State;
-                    Assert.True(Get<bool>(match, "_twoplayer"));
-                    Assert.Equal(second, Get<int>(match, "_player1Index"));
-                    Assert.Equal(first, Get<int>(match, "_player2Index"));
-                }
-            }
-            finally
-            {
-                Guide.SimulateTrialMode = true;
-            }
+                host.Press(first, A);
+                host.WaitFor(() => Get(host.Game, "_gameState") is DojoSceneGameState);
+                object match = host.State;
+                Assert.True(Get<bool>(match, "_twoplayer"));
+                Assert.Equal(second, Get<int>(match, "_player1Index"));
+                Assert.Equal(first, Get<int>(match, "_player2Index"));
+            });
         }
 
         [Fact]
