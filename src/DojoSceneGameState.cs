@@ -761,6 +761,7 @@ namespace Paper_Rock_Scissors
                         _pause.IsVisible = false;
                         _dogo.Unpause();
                         _pauseIndex = 0;
+                        _pause.SetCurrentIndex = _pauseIndex;
                         // Records that the pause menu closed this frame, so the same Start press
                         // is not also seen by the "activate pause menu" check below and reopened
                         // at once.

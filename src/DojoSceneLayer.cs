@@ -95,17 +95,18 @@ namespace Paper_Rock_Scissors
         }
 
         /// <summary>
-        /// 0..2 a pick, 3 none; the indicator shows the same index.
+        /// 0..2 a pick, 3 none; the indicator shows the same index. A result animation holds until
+        /// none puts the avatar back to standing.
         /// </summary>
         public void Player1Choice(int choice)
         {
-            _current[0] = choice;
+            if (choice == None || _current[0] < Celebrating) _current[0] = choice;
             _indicators[0].setTexture(choice);
         }
 
         public void Player2Choice(int choice)
         {
-            _current[1] = choice;
+            if (choice == None || _current[1] < Celebrating) _current[1] = choice;
             _indicators[1].setTexture(choice);
         }
 

@@ -135,12 +135,12 @@ namespace Paper_Rock_Scissors
         // on every frame it stays held.
         if (player.Input.ThumbSticks.LeftStick.Y > 0.5f)
         {
-          // The index is kept between 0 and Count - 1, so with 3 sessions it stops at 2.
-          if (_sessionsLayer.SessionsFound.Count - 1 > _sessionsLayer.SelectedSession) _sessionsLayer.SelectedSession++;
+          if (_sessionsLayer.SelectedSession > 0) _sessionsLayer.SelectedSession--;
         }
         else if (player.Input.ThumbSticks.LeftStick.Y < -0.5f)
         {
-          if (_sessionsLayer.SelectedSession > 0) _sessionsLayer.SelectedSession--;
+          // The index is kept between 0 and Count - 1, so with 3 sessions it stops at 2.
+          if (_sessionsLayer.SessionsFound.Count - 1 > _sessionsLayer.SelectedSession) _sessionsLayer.SelectedSession++;
         }
         if(player.Input.Buttons.A.IsPressed)
         {

@@ -99,12 +99,6 @@ namespace Indiefreaks.Xna.Network
 
     public class IdentifiedPlayerEventArgs : EventArgs
     {
-        public IdentifiedPlayerEventArgs(IdentifiedPlayer identifiedPlayer)
-        {
-            IdentifiedPlayer = identifiedPlayer;
-        }
-
-        public IdentifiedPlayer IdentifiedPlayer { get; private set; }
     }
 
     public class SessionsFoundEventArgs : EventArgs
@@ -261,7 +255,7 @@ namespace Indiefreaks.Xna.Network
                 if (pad.Buttons.A.IsPressed || pad.Buttons.Start.IsPressed)
                 {
                     _players[free] = new IdentifiedPlayer(pad);
-                    if (PlayerLogin != null) PlayerLogin(this, new IdentifiedPlayerEventArgs(_players[free]));
+                    if (PlayerLogin != null) PlayerLogin(this, new IdentifiedPlayerEventArgs());
                 }
             }
         }

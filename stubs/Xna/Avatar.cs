@@ -1,5 +1,5 @@
 // Plain stand-in for XNA's Xbox-only avatar system (Microsoft.Xna.Framework.Avatar): descriptions carry no look,
-// animations keep time, and the renderer draws nothing.
+// animations hold no pose, and the renderer draws nothing.
 using System;
 
 namespace Microsoft.Xna.Framework.Avatar
@@ -29,11 +29,8 @@ namespace Microsoft.Xna.Framework.Avatar
         {
         }
 
-        public TimeSpan CurrentPosition { get; private set; }
-
         public void Update(TimeSpan elapsedAnimationTime)
         {
-            CurrentPosition += elapsedAnimationTime;
         }
     }
 

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -64,6 +65,9 @@ namespace Paper_Rock_Scissors.Tests
                 }
                 // Disposing a game shuts the sound system down; the next game starts it again.
                 typeof(SoundEffect).GetField("_systemState", Any).SetValue(null, 0);
+                // MonoGame deletes a disposed game's GL context only after the next game's first frame,
+                // when the next context may have been given the same address: delete it while none is.
+                typeof(GraphicsDevice).GetMethod("DisposeContexts", Any).Invoke(null, null);
             });
             Game = created.Task.Result;
             WaitFor(() => Get(Game, "_gameState") is MenuMainGameState);

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using Microsoft.Xna.Framework.Media;
 using Xunit;
 using static Paper_Rock_Scissors.Tests.GameHost;
@@ -63,10 +64,13 @@ namespace Paper_Rock_Scissors.Tests
                     Assert.Equal(score1 + (computer == 2 ? 1 : 0), Get<int>(hud, "p1Score"));
                     Assert.Equal(score2 + (computer == 1 ? 1 : 0), Get<int>(hud, "p2Score"));
 
+                    // Rock against rock ties; against scissors player one celebrates and the computer loses.
+                    int[] result = computer == 0 ? new[] { 6, 6 } : computer == 2 ? new[] { 4, 5 } : new[] { 5, 4 };
                     var celebration = Stopwatch.StartNew();
-                    host.WaitFor(() => Visible(match, "_gameOver") || Get<bool>(match, "_playTime"));
+                    host.WaitFor(() => Visible(match, "_gameOver") || Get<bool>(match, "_playTime") || !result.SequenceEqual(Poses(match)));
                     if (Visible(match, "_gameOver")) break;
                     Assert.True(celebration.Elapsed.TotalSeconds > 2.5);
+                    Assert.Equal(new[] { 3, 3 }, Poses(match));
                     Assert.Equal(3, Shown(match, 0));
                     Assert.Equal(3, Shown(match, 1));
                 }
@@ -148,12 +152,14 @@ namespace Paper_Rock_Scissors.Tests
                 Assert.Equal(0.6f, MediaPlayer.Volume, 3);
                 Assert.Equal(roundTime, Get<int>(match, "_roundTimer"));
 
+                host.Press(pad, Down);
                 host.Press(pad, B);
                 Assert.False(Visible(match, "_pause"));
                 Assert.False(PanelShown(match));
                 Assert.True(Get<bool>(match, "_playTime"));
 
                 host.Press(pad, Start);
+                Assert.Equal(0, Get<int>(Get(match, "_pause"), "_currentIndex"));
                 host.Press(pad, Up);
                 host.Press(pad, A);
                 host.WaitFor(() => Get(host.Game, "_gameState") is MenuMainGameState);
@@ -209,6 +215,9 @@ namespace Paper_Rock_Scissors.Tests
             object indicator = ((Array)Get(Get(match, "_dogo"), "_indicators")).GetValue(player);
             return Array.IndexOf((Array)Get(indicator, "_texture"), Get(Get(indicator, "_shader"), "Texture"));
         }
+
+        /// <summary>The animation each avatar plays: 0..2 a pick, 3 standing, 4 celebrating, 5 losing, 6 a tie.</summary>
+        static int[] Poses(object match) => (int[])Get(Get(match, "_dogo"), "_current");
 
         static bool PanelShown(object match) => Get<bool>(Get(Get(match, "_dogo"), "_pausePanel"), "Visible");
     }

@@ -52,16 +52,18 @@ namespace Paper_Rock_Scissors.Tests
                 object list = Get(lobby, "_sessionsLayer");
                 Assert.Equal(2, Get<IList<AvailableSession>>(list, "SessionsFound").Count);
 
-                host.Stick(pad, 1, short.MinValue);
+                host.Stick(pad, 1, short.MaxValue);
                 host.Frames(5);
                 Assert.Equal(1, Get<int>(list, "SelectedSession"));
+                host.Stick(pad, 1, short.MinValue);
+                Assert.Equal(0, Get<int>(list, "SelectedSession"));
                 host.Stick(pad, 1, 0);
                 host.Press(pad, A);
-                Assert.Same(second, Get(SessionManager.CurrentSession, "Host"));
+                Assert.Same(first, Get(SessionManager.CurrentSession, "Host"));
                 Assert.False(SessionManager.CurrentSession.IsHost);
                 Assert.True(Visible(lobby, "_lobbyLayer"));
             }
-            first.StartSession();
+            second.StartSession();
         }
 
         [Fact]
