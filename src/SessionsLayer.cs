@@ -58,9 +58,7 @@ namespace Paper_Rock_Scissors
 
                 _spriteBatch.DrawString(_font, session.HostName, new Vector2(50, 225 + 25 * i), color);
                 _spriteBatch.DrawString(_font, session.CurrentGamerCount.ToString(), new Vector2(200, 225 + 25 * i), color);
-                // Milliseconds is only the milliseconds part of the TimeSpan, so a round trip of
-                // 1.2 s shows as 200ms.
-                _spriteBatch.DrawString(_font, session.AverageRoundtripTime.Milliseconds + "ms", new Vector2(225, 225 + 25 * i), color);
+                _spriteBatch.DrawString(_font, (int)session.AverageRoundtripTime.TotalMilliseconds + "ms", new Vector2(225, 225 + 25 * i), color);
 			}
 			
 			_spriteBatch.End();
